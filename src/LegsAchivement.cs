@@ -1,0 +1,26 @@
+using UnityEngine;
+using FMODUnity;
+using Steamworks;
+
+/// <summary>
+/// Pickup trigger for the legs; sets the flag, counts it and unlocks the Steam achievement.
+/// </summary>
+public class LegsAchivement : MonoBehaviour
+{
+    private EnemiesAchivement achievements;
+    private void Update()
+    {
+        if (SteamManager.Initialized) { }
+    }
+        private void OnTriggerEnter2D(Collider2D other)
+    {
+        if (other.gameObject.CompareTag("Player"))
+        {
+            achievements = GameObject.FindGameObjectWithTag("PathTrigger").GetComponent<EnemiesAchivement>();
+            achievements.achievements++;
+            achievements.GotLegs = true;
+            SteamUserStats.SetAchievement("GOT_LEGS");
+            SteamUserStats.StoreStats();
+        }
+    }
+}
