@@ -1,6 +1,4 @@
 using UnityEngine;
-using UnityEngine.Analytics;
-using UnityTemplateProjects;
 using UnityEngine.SceneManagement;
 using FMODUnity;
 using Steamworks;

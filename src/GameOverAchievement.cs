@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnityEngine.Analytics;
-using UnityTemplateProjects;
 using FMODUnity;
 using Steamworks;
 

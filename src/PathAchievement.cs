@@ -1,6 +1,4 @@
 using UnityEngine;
-using UnityEngine.Analytics;
-using UnityTemplateProjects;
 using FMODUnity;
 using Steamworks;
 
