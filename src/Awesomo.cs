@@ -83,6 +83,12 @@ public class Awesomo : Enemy
                 anim.SetBool("Walk", true);
             }
         }
+        // Beyond chaseRadius it stops following the path.
+        if (Vector3.Distance(target.position, transform.position) > chaseRadius)
+        {
+            lerp.canSearch = false;
+            lerp.canMove = false;
+        }
 
         // Called every FixedUpdate while dead, so DeathCo is started again on each step.
         if (currentState == EnemyState.dead)

@@ -36,7 +36,7 @@ public class Boss : Enemy
     {
         if(Time.time > nextFire)
         {
-            if (currentState != EnemyState.stagger)
+            if (currentState != EnemyState.stagger && currentState != EnemyState.dead)
             {
                 Instantiate(bullet, transform.position, Quaternion.identity);
                 nextFire = Time.time + fireRate;
@@ -47,7 +47,7 @@ public class Boss : Enemy
     private void FixedUpdate()
     {
         CheckDistance();
-        // Fires every physics step whatever the distance, unless staggered.
+        // Checks every physics step whatever the distance, and fires unless staggered or dead.
         CheckIfTimeToFire();
     }
 
@@ -64,14 +64,17 @@ public class Boss : Enemy
             }
 
         }
-        // Runs every physics step while dead, so DeathCo starts again each time.
+        // Runs every physics step while dead; DeathCo starts once, as it sets the Death animation.
         if (currentState == EnemyState.dead)
         {
             fireRate = -1;
             chaseRadius = 0.0f;
             myRigidbody.velocity =Vector2.zero;
             myRigidbody.angularVelocity = 0.0f;
-            StartCoroutine(DeathCo());
+            if (!anim.GetBool("Death"))
+            {
+                StartCoroutine(DeathCo());
+            }
         }
 
         if (currentState == EnemyState.stagger)

@@ -175,8 +175,8 @@ public class EnemiesAchivement : MonoBehaviour
         }
     }
     /// <summary>
-    /// Counts secret paths found: the first one unlocks one achievement, and 14 or more unlock the
-    /// all-paths one.
+    /// Counts secret paths found: the first one unlocks one achievement, and the fourteenth unlocks
+    /// the all-paths one.
     /// </summary>
     public void SecretPath()
     {
@@ -189,8 +189,7 @@ public class EnemiesAchivement : MonoBehaviour
                 SteamUserStats.SetAchievement("SECRET_PATH");
                 SteamUserStats.StoreStats();
         }
-        // Because this is ">=", each path after the fourteenth adds to achievements again.
-        if (SecretPathCount >= 14)
+        if (SecretPathCount == 14)
         {
             
                 achievements++;

@@ -53,8 +53,8 @@ public class Enemy : MonoBehaviour
     }
 
     /// <summary>
-    /// Turns off the trigger during the knockback; when it ends it puts the state back to idle,
-    /// which can overwrite dead if the death was handled in between.
+    /// Turns off the trigger during the knockback; when it ends it puts the state back to idle and
+    /// the trigger on, unless the hit was lethal.
     /// </summary>
     private IEnumerator KnockCo(Rigidbody2D myRigidbody, float knockTime)
     {
@@ -63,8 +63,11 @@ public class Enemy : MonoBehaviour
             triggerCollider.enabled = false;
             yield return new WaitForSeconds(knockTime);
             myRigidbody.velocity = Vector2.zero;
-            currentState = EnemyState.idle;
-            triggerCollider.enabled = true;
+            if (currentState != EnemyState.dead)
+            {
+                currentState = EnemyState.idle;
+                triggerCollider.enabled = true;
+            }
         }
     }
 

@@ -53,6 +53,7 @@ public class EnemyTests
         Assert.True(enemy.triggerCollider.enabled && body.velocity.x == 0);
         Assert.Equal(EnemyState.idle, enemy.currentState);
         enemy.Knock(body, 0.2f, 3);
+        Frames(2);
         Assert.Equal(EnemyState.dead, enemy.currentState);
     }
 
@@ -117,6 +118,9 @@ public class EnemyTests
         Assert.Equal(1, Shots());
         Frames(10);
         Assert.Equal(2, Shots());
+        awesomo.transform.position = new Vector3(8, 0, 0);
+        Frames(1);
+        Assert.False(lerp.canSearch || lerp.canMove);
 
         awesomo.currentState = EnemyState.dead;
         Frames(1);
@@ -190,9 +194,10 @@ public class EnemyTests
         Assert.Equal(1.5f, boss.transform.position.x, 3);
 
         boss.currentState = EnemyState.dead;
-        Assert.Contains("FMOD: play event:/InGame/BossVoiceExplosion", Log(() => Frames(1)));
+        int shots = Shots();
+        Assert.Equal("FMOD: play event:/InGame/BossVoiceExplosion", Log(() => Frames(51)).Trim());
+        Assert.Equal(shots, Shots());
         Assert.False(boss.currentMusic.activeSelf);
-        Frames(50);
         Assert.True(boss != null);
         Frames(2);
         Assert.True(boss == null);
