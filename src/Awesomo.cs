@@ -27,7 +27,6 @@ public class Awesomo : Enemy
         myRigidbody = GetComponent<Rigidbody2D>();
         target = GameObject.FindWithTag("Player").transform;
         anim = GetComponent<Animator>();
-        fireRate = 1 * fireRate;
         // Lets it fire on its first check.
         nextFire = Time.time;
         lerp = GetComponent<AILerp>();

@@ -28,7 +28,6 @@ public class Boss : Enemy
         myRigidbody = GetComponent<Rigidbody2D>();
         target = GameObject.FindWithTag("Player").transform;
         anim = GetComponent<Animator>();
-        fireRate = 1 * fireRate;
         nextFire = Time.time;
     }
 

@@ -27,7 +27,6 @@ public class EnnemyBabyGargoyle : Enemy
         // An object tagged "Player" must exist at start, or reading .transform throws.
         target = GameObject.FindWithTag("Player").transform;
         anim = GetComponent<Animator>();
-        fireRate = 1f * fireRate;
 
         nextFire = Time.time;
     }
