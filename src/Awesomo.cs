@@ -77,7 +77,7 @@ public class Awesomo : Enemy
                 // A negative max distance makes MoveTowards step away from the target, at
                 // moveSpeed minus 2 units per second.
                 Vector3 temp = Vector3.MoveTowards(transform.position, target.position, -1 * (moveSpeed - 2) * Time.deltaTime);
-                myRigidbody.MovePosition((temp));
+                myRigidbody.MovePosition(temp);
                 ChangeState(EnemyState.walk);
                 anim.SetBool("Walk", true);
             }

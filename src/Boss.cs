@@ -58,7 +58,7 @@ public class Boss : Enemy
             if (currentState == EnemyState.idle || currentState == EnemyState.walk && currentState != EnemyState.stagger)
             {
                 Vector3 temp = Vector3.MoveTowards(transform.position, target.position, moveSpeed * Time.deltaTime);
-                myRigidbody.MovePosition((temp));
+                myRigidbody.MovePosition(temp);
                 ChangeState(EnemyState.walk);
             }
 
