@@ -63,7 +63,6 @@ public class EnemiesAchivement : MonoBehaviour
     /// </summary>
     private void Update()
     {
-        string scene = SceneManager.GetActiveScene().name;
         if (GotHead)
         {
             SteamUserStats.SetAchievement("GOT_HEAD");
