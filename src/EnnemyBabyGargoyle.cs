@@ -14,7 +14,7 @@ public class EnnemyBabyGargoyle : Enemy
        // Objet du tir
     public GameObject bullet;
     
-    // Frquence de tir
+    // Fréquence de tir
     public float fireRate;
     private float nextFire;
 
